@@ -4,7 +4,10 @@ using AppKit;
 using Foundation;
 using NReco.Csv;
 using System;
+using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 
 namespace MacMBoxExport
@@ -448,6 +451,319 @@ namespace MacMBoxExport
             {
                 string strEx = String.Format("{0} exception caught", ex);
                 Log.WriteErrorLog(" " + strEx + " in T3TD.RT1.001");
+            }
+        }
+    }
+
+    /// <summary>
+    /// Log class: the conversion report SavingLog.txt and the error log, in Desktop/TalsaTix/PRODUCTNAMEDIR
+    /// </summary>
+    public static class Log
+    {
+        private static readonly object objLogLock = new object();
+
+        public static void WriteLog(string strLog)
+        {
+            WriteLine("SavingLog.txt", strLog);
+        }
+
+        public static void WriteErrorLog(string strLog)
+        {
+            WriteLine("ErrorLog.txt", DateTime.Now.ToString() + strLog);
+        }
+
+        private static void WriteLine(string strFileName, string strLine)
+        {
+            try
+            {
+                lock (objLogLock)
+                {
+                    string strLogPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "/TalsaTix/" + Constants.PRODUCTNAMEDIR;
+                    Directory.CreateDirectory(strLogPath);
+                    File.AppendAllText(strLogPath + "/" + strFileName, strLine + Environment.NewLine);
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+
+    /// <summary>
+    /// Security class: a config file line for a text, AES with a key derived from the given key
+    /// </summary>
+    public static class Security
+    {
+        public static string Encrypt(string strText, string strKey)
+        {
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = GetKeyBytes(strKey);
+                byte[] bText = Encoding.UTF8.GetBytes(strText);
+                byte[] bCipher = aes.CreateEncryptor().TransformFinalBlock(bText, 0, bText.Length);
+                return Convert.ToBase64String(aes.IV.Concat(bCipher).ToArray());
+            }
+        }
+
+        public static string Decrypt(string strLine, string strKey)
+        {
+            byte[] bLine = Convert.FromBase64String(strLine);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = GetKeyBytes(strKey);
+                aes.IV = bLine.Take(16).ToArray();
+                byte[] bText = aes.CreateDecryptor().TransformFinalBlock(bLine, 16, bLine.Length - 16);
+                return Encoding.UTF8.GetString(bText);
+            }
+        }
+
+        private static byte[] GetKeyBytes(string strKey)
+        {
+            using (SHA256 sha = SHA256.Create())
+            {
+                return sha.ComputeHash(Encoding.UTF8.GetBytes(strKey));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Tab1Table class: a file or folder in the list
+    /// </summary>
+    public class Tab1Table
+    {
+        /// <value>The path.</value>
+        public string FirstColumn { get; set; } = "";
+
+        public Tab1Table(string FirstColumn)
+        {
+            this.FirstColumn = FirstColumn;
+        }
+    }
+
+    public class Tab1TableDataSource : NSTableViewDataSource
+    {
+        public List<Tab1Table> Tab1TableList = new List<Tab1Table>();
+
+        public Tab1TableDataSource() { }
+
+        public override nint GetRowCount(NSTableView tableView)
+        {
+            return Tab1TableList.Count;
+        }
+    }
+
+    public class Tab1TableDelegate : NSTableViewDelegate
+    {
+        private const string CellIdentifier = "ProdCell";
+        private Tab1TableDataSource DataSource;
+
+        public Tab1TableDelegate(Tab1TableDataSource datasource)
+        {
+            this.DataSource = datasource;
+        }
+
+        public override NSView GetViewForItem(NSTableView tableView, NSTableColumn tableColumn, nint row)
+        {
+            NSTextField view = null;
+            try
+            {
+                view = MakeTextView(tableView, this);
+                view.StringValue = DataSource.Tab1TableList[(int)row].FirstColumn;
+            }
+            catch (Exception ex)
+            {
+                string strEx = String.Format("{0} exception caught", ex);
+                Log.WriteErrorLog(" " + strEx + " in T1TD.GVFI.001");
+            }
+            return view;
+        }
+
+        public static NSTextField MakeTextView(NSTableView tableView, NSTableViewDelegate owner)
+        {
+            NSTextField view = (NSTextField)tableView.MakeView(CellIdentifier, owner);
+            if (view == null)
+            {
+                view = new NSTextField();
+                view.Identifier = CellIdentifier;
+                view.BackgroundColor = NSColor.Clear;
+                view.Bordered = false;
+                view.Selectable = false;
+                view.Editable = false;
+                view.Cell.LineBreakMode = NSLineBreakMode.TruncatingTail;
+            }
+            return view;
+        }
+    }
+
+    /// <summary>
+    /// Tab4Table class: a converted file with its counts and status
+    /// </summary>
+    public class Tab4Table
+    {
+        /// <value>The file.</value>
+        public string FirstColumn { get; set; } = "";
+
+        /// <value>The total contacts count.</value>
+        public string SecondColumn { get; set; } = "";
+
+        /// <value>The converted contacts count.</value>
+        public string ThirdColumn { get; set; } = "";
+
+        /// <value>The failed contacts count.</value>
+        public string FourthColumn { get; set; } = "";
+
+        /// <value>The status.</value>
+        public string FifthColumn { get; set; } = "";
+
+        public Tab4Table(string FirstColumn, string SecondColumn, string ThirdColumn, string FourthColumn, string FifthColumn)
+        {
+            this.FirstColumn = FirstColumn;
+            this.SecondColumn = SecondColumn;
+            this.ThirdColumn = ThirdColumn;
+            this.FourthColumn = FourthColumn;
+            this.FifthColumn = FifthColumn;
+        }
+    }
+
+    public class Tab4TableDataSource : NSTableViewDataSource
+    {
+        public List<Tab4Table> Tab4TableList = new List<Tab4Table>();
+
+        public Tab4TableDataSource() { }
+
+        public override nint GetRowCount(NSTableView tableView)
+        {
+            return Tab4TableList.Count;
+        }
+    }
+
+    public class Tab4TableDelegate : NSTableViewDelegate
+    {
+        private Tab4TableDataSource DataSource;
+
+        public Tab4TableDelegate(Tab4TableDataSource datasource)
+        {
+            this.DataSource = datasource;
+        }
+
+        public override NSView GetViewForItem(NSTableView tableView, NSTableColumn tableColumn, nint row)
+        {
+            NSTextField view = null;
+            try
+            {
+                view = Tab1TableDelegate.MakeTextView(tableView, this);
+                Tab4Table tab4Row = DataSource.Tab4TableList[(int)row];
+                switch (tableColumn.Title)
+                {
+                    case "File":
+                        view.StringValue = tab4Row.FirstColumn;
+                        break;
+                    case "Total":
+                        view.StringValue = tab4Row.SecondColumn;
+                        break;
+                    case "Converted":
+                        view.StringValue = tab4Row.ThirdColumn;
+                        break;
+                    case "Failed":
+                        view.StringValue = tab4Row.FourthColumn;
+                        break;
+                    case "Status":
+                        view.StringValue = tab4Row.FifthColumn;
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                string strEx = String.Format("{0} exception caught", ex);
+                Log.WriteErrorLog(" " + strEx + " in T4TD.GVFI.001");
+            }
+            return view;
+        }
+    }
+
+    /// <summary>
+    /// Tab2TableDataSource class: the scanned tree; its top level is the root node itself
+    /// </summary>
+    public class Tab2TableDataSource : NSOutlineViewDataSource
+    {
+        private Node RootNode;
+
+        public Tab2TableDataSource(Node root)
+        {
+            this.RootNode = root;
+        }
+
+        public override nint GetChildrenCount(NSOutlineView outlineView, NSObject item)
+        {
+            if (item == null)
+            {
+                return (RootNode == null) ? 0 : 1;
+            }
+            return ((Node)item).NodeList.Count;
+        }
+
+        public override NSObject GetChild(NSOutlineView outlineView, nint childIndex, NSObject item)
+        {
+            if (item == null)
+            {
+                return RootNode;
+            }
+            return ((Node)item).NodeList[(int)childIndex];
+        }
+
+        public override bool ItemExpandable(NSOutlineView outlineView, NSObject item)
+        {
+            return ((Node)item).HasChildren;
+        }
+    }
+
+    /// <summary>
+    /// Tab2TableDelegate class: a check box a node; ticking or unticking sets State 2 or 1 on the node
+    /// and every node under it, ticking also ticks the nodes above it
+    /// </summary>
+    public class Tab2TableDelegate : NSOutlineViewDelegate
+    {
+        public Tab2TableDelegate(Tab2TableDataSource datasource)
+        {
+        }
+
+        public override NSView GetView(NSOutlineView outlineView, NSTableColumn tableColumn, NSObject item)
+        {
+            NSButton view = null;
+            try
+            {
+                Node node = (Node)item;
+                view = new NSButton();
+                view.SetButtonType(NSButtonType.Switch);
+                view.Title = node.Name;
+                view.State = (node.State == 2) ? NSCellStateValue.On : NSCellStateValue.Off;
+                view.Activated += delegate (object sender, EventArgs e)
+                {
+                    int iState = (view.State == NSCellStateValue.On) ? 2 : 1;
+                    SetState(node, iState);
+                    for (Node parent = node.Parent; (iState == 2) && (parent != null); parent = parent.Parent)
+                    {
+                        parent.State = 2;
+                    }
+                    outlineView.ReloadData();
+                };
+            }
+            catch (Exception ex)
+            {
+                string strEx = String.Format("{0} exception caught", ex);
+                Log.WriteErrorLog(" " + strEx + " in T2TD.GV.001");
+            }
+            return view;
+        }
+
+        private void SetState(Node node, int iState)
+        {
+            node.State = iState;
+            foreach (Node n in node.NodeList)
+            {
+                SetState(n, iState);
             }
         }
     }
