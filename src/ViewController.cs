@@ -137,18 +137,6 @@ namespace MacMBoxExport
                 String les1 = $"{ex} exception caught";
                 Log.WriteErrorLog(" " + les1 + " in VC.AFN0102");
             }
-
-            try
-            {
-                Tab2DataSourceObj = new Tab2TableDataSource(nodeTree);
-                Tab2Table.DataSource = Tab2DataSourceObj;
-                Tab2Table.Delegate = new Tab2TableDelegate(Tab2DataSourceObj);
-            }
-            catch (Exception ex)
-            {
-                String ecs = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + ecs + " in VC.AFN01");
-            }
         }
 
         public override void ViewWillDisappear()
@@ -714,6 +702,18 @@ namespace MacMBoxExport
             {
                 string strExp = $"{ex} exception caught";
                 Log.WriteErrorLog(" " + strExp + " in VC.VDL01");
+            }
+
+            try
+            {
+                Tab2DataSourceObj = new Tab2TableDataSource(nodeTree);
+                Tab2Table.DataSource = Tab2DataSourceObj;
+                Tab2Table.Delegate = new Tab2TableDelegate(Tab2DataSourceObj);
+            }
+            catch (Exception ex)
+            {
+                String ecs = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + ecs + " in VC.AFN01");
             }
         }
         public void SetWindowTitle(string strTitle)
@@ -2040,7 +2040,7 @@ namespace MacMBoxExport
                         {
                             if (TotContactsCountList[dirIndex] > 5)
                             {
-                                if (CurConvertedContactsCountList[dirIndex] < 5)
+                                if (CurConvertedContactsCountList[dirIndex] <= 5)
                                 {
                                     FailedFilesPerFolderCountList[dirIndex] = TotContactsCountList[dirIndex] - CurConvertedContactsCountList[dirIndex];
                                 }

@@ -55,7 +55,7 @@ namespace MacMBoxExport
                 ProdNameLabelText.StringValue = Constants.PRODUCTNAMEFORIMAGE1;
                 View.Window.StandardWindowButton(NSWindowButton.CloseButton).Hidden = true;
 
-                strConfigBasePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+                strConfigBasePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
                 CONFIGFILEPATH = strConfigBasePath + "/" + Constants.PRODUCTNAMEDIR;
                 CONFIGFILENAMEWITHPATH = CONFIGFILEPATH + "/" + Constants.CONFIGFILE;
             }
