@@ -146,7 +146,7 @@ namespace AppKit
         public static void Main(string[] args)
         {
             Assembly program = Assembly.GetCallingAssembly();
-            XDocument storyboard = XDocument.Load(Path.Combine(Path.GetDirectoryName(program.Location), "Main.storyboard"));
+            XDocument storyboard = XDocument.Load(Path.Combine(Path.GetDirectoryName(new Uri(program.CodeBase).LocalPath), "Main.storyboard"));
             new Host(storyboard.Root, program).Run();
         }
     }
@@ -423,8 +423,16 @@ namespace AppKit
                     }
                     break;
                 case "select":
-                    NSTableView table = Find(args[0]) as NSTableView;
-                    if (Usable(table, args[0]))
+                    NSView view = Find(args[0]);
+                    NSTableView table = view as NSTableView;
+                    if (view is NSPopUpButton popUp)
+                    {
+                        if (Usable(popUp, args[0]))
+                        {
+                            Choose(popUp, strRest.Substring(args[0].Length).Trim());
+                        }
+                    }
+                    else if (Usable(table, args[0]))
                     {
                         IEnumerable<int> rows = strRest.Split(' ').Skip(1).Select(int.Parse);
                         table.SelectedRows = new NSIndexSet(rows.Where(r => table.Delegate?.ShouldSelectRow(table, r) ?? true));
@@ -493,16 +501,24 @@ namespace AppKit
             }
             if (strColumnAndItem.Length > column.Title.Length)
             {
-                string strItem = strColumnAndItem.Substring(column.Title.Length + 1);
-                NSPopUpButton popUp = (NSPopUpButton)button;
-                popUp.SelectItem(strItem);
-                if (popUp.SelectedItem == null)
-                {
-                    Console.WriteLine("no item " + strItem);
-                    return;
-                }
+                Choose((NSPopUpButton)button, strColumnAndItem.Substring(column.Title.Length + 1));
             }
-            button.PerformClick(button);
+            else
+            {
+                button.PerformClick(button);
+            }
+        }
+
+        // Chooses a pop-up's item by its title, which sends the pop-up's action as AppKit does.
+        private static void Choose(NSPopUpButton popUp, string strItem)
+        {
+            popUp.SelectItem(strItem);
+            if (popUp.SelectedItem == null)
+            {
+                Console.WriteLine("no item " + strItem);
+                return;
+            }
+            popUp.PerformClick(popUp);
         }
 
         private static NSView CellView(NSTableView table, NSTableColumn column, int iRow)
