@@ -661,20 +661,6 @@ namespace MacMBoxExport
 
             try
             {
-                Tab3ContactRadio.State = NSCellStateValue.On;
-                Tab3ContactRadioClick(this);
-                vCardRadio1.State = NSCellStateValue.On;
-                vCardRadio2.State = NSCellStateValue.Off;
-                vCardTypeFlag = 1;
-            }
-            catch (Exception ex)
-            {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF2001");
-            }
-
-            try
-            {
                 Constants.AddFieldList.Clear();
                 AddFieldText.Enabled = false;
                 AddFieldButton.Enabled = false;
@@ -685,6 +671,20 @@ namespace MacMBoxExport
             {
                 String les1 = $"{ex} exception caught";
                 Log.WriteErrorLog(" " + les1 + " in VC.IF20021");
+            }
+
+            try
+            {
+                Tab3ContactRadio.State = NSCellStateValue.On;
+                Tab3ContactRadioClick(this);
+                vCardRadio1.State = NSCellStateValue.On;
+                vCardRadio2.State = NSCellStateValue.Off;
+                vCardTypeFlag = 1;
+            }
+            catch (Exception ex)
+            {
+                String les1 = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + les1 + " in VC.IF2001");
             }
 
         }
