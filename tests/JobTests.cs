@@ -182,12 +182,12 @@ namespace MacMBoxExport.Tests
         [Fact]
         public void Job14_StopsAConversionAndShowsTheReport()
         {
-            string strHuge = Contacts("huge.csv", 100000);
+            string strHuge = Contacts("huge.csv", 200000);
             string strPeople = People();
             string strOut = Run(ToMapping(strHuge, strPeople), "click Export", "pause 300", "click Stop", "wait", "show", "click Show Report");
             Assert.Contains("alert Informational: Aborted | Are you sure, you want to stop ?\n", strOut);
             Assert.Contains("alert Informational: Conversion Aborted |", strOut);
-            Assert.Contains("  0: " + strHuge.Substring(1) + " | 100000 | 5 | 99995 | aborted\nTab4ProgressBar", strOut);
+            Assert.Contains("  0: " + strHuge.Substring(1) + " | 200000 | 5 | 199995 | aborted\nTab4ProgressBar", strOut);
             Assert.DoesNotContain(strPeople.Substring(1) + " |", strOut);
             Assert.Contains("Conversion aborted.", File.ReadAllText(Path.Combine(Logs, "SavingLog.txt")));
             Assert.Contains("in VC.T4StopButtonClick func", ErrorLog());

@@ -544,8 +544,6 @@ namespace MacMBoxExport
     {
         public List<Tab1Table> Tab1TableList = new List<Tab1Table>();
 
-        public Tab1TableDataSource() { }
-
         public override nint GetRowCount(NSTableView tableView)
         {
             return Tab1TableList.Count;
@@ -628,8 +626,6 @@ namespace MacMBoxExport
     public class Tab4TableDataSource : NSTableViewDataSource
     {
         public List<Tab4Table> Tab4TableList = new List<Tab4Table>();
-
-        public Tab4TableDataSource() { }
 
         public override nint GetRowCount(NSTableView tableView)
         {

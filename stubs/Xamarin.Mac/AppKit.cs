@@ -20,21 +20,17 @@ namespace AppKit
 
     public enum NSCellStateValue
     {
-        Mixed = -1,
         Off = 0,
         On = 1
     }
 
     public enum NSWindowButton
     {
-        CloseButton = 0,
-        MiniaturizeButton = 1,
-        ZoomButton = 2
+        CloseButton = 0
     }
 
     public enum NSLineBreakMode
     {
-        ByWordWrapping = 0,
         TruncatingTail = 4
     }
 
@@ -80,7 +76,7 @@ namespace AppKit
 
     public class NSAppearance : NSObject
     {
-        public string Name { get; set; } = "NSAppearanceNameAqua";
+        public string Name { get; } = "NSAppearanceNameAqua";
     }
 
     public class NSCell : NSObject
@@ -97,14 +93,6 @@ namespace AppKit
     {
         private readonly List<NSView> subviews = new List<NSView>();
         private NSWindow window;
-
-        public NSView()
-        {
-        }
-
-        public NSView(IntPtr handle) : base(handle)
-        {
-        }
 
         public NSWindow Window
         {

@@ -108,9 +108,9 @@ namespace CoreGraphics
             Height = height;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
+        public double X { get; }
+        public double Y { get; }
+        public double Width { get; }
+        public double Height { get; }
     }
 }
