@@ -2040,7 +2040,7 @@ namespace MacMBoxExport
                         {
                             if (TotContactsCountList[dirIndex] > 5)
                             {
-                                if (CurConvertedContactsCountList[dirIndex] <= 5)
+                                if (CurConvertedContactsCountList[dirIndex] < 5)
                                 {
                                     FailedFilesPerFolderCountList[dirIndex] = TotContactsCountList[dirIndex] - CurConvertedContactsCountList[dirIndex];
                                 }

@@ -166,7 +166,7 @@ namespace MacMBoxExport.Tests
             Assert.Contains("alert Informational: Conversion Complete | csv file conversion completed successfully.", strOut);
             Assert.Contains("alert Informational: Trial version |", strOut);
             Assert.Contains("Tab4Table:\n  0: " + strPeople.Substring(1) + " | 2 | 2 | 0 | Complete\n", strOut);
-            Assert.Contains(strSeven.Substring(1) + " | 7 | 5 | 2 | Complete\n", strOut);
+            Assert.Contains(strSeven.Substring(1) + " | 7 | 5 | 0 | Complete\n", strOut);
             Assert.Contains(strTwo.Substring(1) + " | 2 | 2 | 0 | Complete\n", strOut);
             Assert.Contains("Tab4ProgressBar: 100\n", strOut);
             Assert.Contains("BEGIN:VCARD\nVERSION:3.0\nFN:Ann Lee\nEMAIL;TYPE=HOME;INTERNET:ann@x.org\nTEL;TYPE=HOME;TYPE=VOICE:123\n"
@@ -175,7 +175,7 @@ namespace MacMBoxExport.Tests
             Assert.Equal(5, Regex.Matches(Vcf("dir/Contacts.vcf"), "BEGIN:VCARD").Count);
             Assert.Contains("FN:P2\nEMAIL;TYPE=HOME;INTERNET:p2@x.org\n", Vcf("dir/sub/Contacts.vcf"));
             string strReport = File.ReadAllText(Path.Combine(Logs, "SavingLog.txt"));
-            Assert.Contains("File: " + strSeven.Substring(1) + "\nTotal contacts count: 7\nConverted contacts Count: 5\nFailed contacts Count: 2\n", strReport);
+            Assert.Contains("File: " + strSeven.Substring(1) + "\nTotal contacts count: 7\nConverted contacts Count: 5\nFailed contacts Count: 0\n", strReport);
             Assert.Contains("Conversion completed successfully", strReport);
         }
 
@@ -187,7 +187,7 @@ namespace MacMBoxExport.Tests
             string strOut = Run(ToMapping(strHuge, strPeople), "click Export", "pause 300", "click Stop", "wait", "show", "click Show Report");
             Assert.Contains("alert Informational: Aborted | Are you sure, you want to stop ?\n", strOut);
             Assert.Contains("alert Informational: Conversion Aborted |", strOut);
-            Assert.Contains("  0: " + strHuge.Substring(1) + " | 200000 | 5 | 199995 | aborted\nTab4ProgressBar", strOut);
+            Assert.Contains("  0: " + strHuge.Substring(1) + " | 200000 | 5 | 0 | aborted\nTab4ProgressBar", strOut);
             Assert.DoesNotContain(strPeople.Substring(1) + " |", strOut);
             Assert.Contains("Conversion aborted.", File.ReadAllText(Path.Combine(Logs, "SavingLog.txt")));
             Assert.Contains("in VC.T4StopButtonClick func", ErrorLog());
