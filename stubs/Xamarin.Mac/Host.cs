@@ -435,7 +435,10 @@ namespace AppKit
                     else if (Usable(table, args[0]))
                     {
                         IEnumerable<int> rows = strRest.Split(' ').Skip(1).Select(int.Parse);
-                        table.SelectedRows = new NSIndexSet(rows.Where(r => table.Delegate?.ShouldSelectRow(table, r) ?? true));
+                        if (Shown(table, rows))
+                        {
+                            table.SelectedRows = new NSIndexSet(rows.Where(r => table.Delegate?.ShouldSelectRow(table, r) ?? true));
+                        }
                     }
                     break;
                 case "cell":
@@ -493,7 +496,12 @@ namespace AppKit
                 Console.WriteLine("no such table or column: " + string.Join(" ", args));
                 return;
             }
-            NSView view = CellView(table, column, int.Parse(args[1]));
+            int iRow = int.Parse(args[1]);
+            if (!Shown(table, new[] { iRow }))
+            {
+                return;
+            }
+            NSView view = CellView(table, column, iRow);
             NSButton button = view as NSButton ?? view?.Subviews.OfType<NSButton>().FirstOrDefault();
             if (!Usable(button, string.Join(" ", args[0], args[1], column.Title)))
             {
@@ -512,12 +520,12 @@ namespace AppKit
         // Chooses a pop-up's item by its title, which sends the pop-up's action as AppKit does.
         private static void Choose(NSPopUpButton popUp, string strItem)
         {
-            popUp.SelectItem(strItem);
-            if (popUp.SelectedItem == null)
+            if (!popUp.Items.Exists(item => item.Title == strItem))
             {
                 Console.WriteLine("no item " + strItem);
                 return;
             }
+            popUp.SelectItem(strItem);
             popUp.PerformClick(popUp);
         }
 
@@ -573,11 +581,29 @@ namespace AppKit
             }
         }
 
+        // Only the rows that the table shows can be picked; the missing ones are named.
+        private static bool Shown(NSTableView table, IEnumerable<int> rows)
+        {
+            int iRows = RowCount(table);
+            List<int> missing = rows.Where(r => r < 0 || r >= iRows).ToList();
+            if (missing.Count > 0)
+            {
+                Console.WriteLine("no row " + string.Join(" ", missing));
+            }
+            return missing.Count == 0;
+        }
+
+        private static int RowCount(NSTableView table)
+        {
+            NSOutlineView outline = table as NSOutlineView;
+            return outline != null ? OutlineItems(outline, null, 0).Count : (int)(table.DataSource?.GetRowCount(table) ?? 0);
+        }
+
         private static void ShowRows(NSTableView table)
         {
             NSOutlineView outline = table as NSOutlineView;
             List<Tuple<NSObject, int>> items = outline == null ? null : OutlineItems(outline, null, 0);
-            int iRows = items?.Count ?? (int)(table.DataSource?.GetRowCount(table) ?? 0);
+            int iRows = items?.Count ?? RowCount(table);
             for (int iRow = 0; iRow < iRows; iRow++)
             {
                 string strIndent = new string(' ', 2 * (items?[iRow].Item2 ?? 0));
