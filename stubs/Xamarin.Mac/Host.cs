@@ -215,6 +215,21 @@ namespace AppKit
                 Host.Guard(action);
             }
         }
+
+        // Runs only the work queued so far, in its order; what is posted meanwhile waits for a later run.
+        internal static void RunQueued()
+        {
+            Action[] actions;
+            lock (queue)
+            {
+                actions = queue.ToArray();
+                queue.Clear();
+            }
+            foreach (Action action in actions)
+            {
+                Host.Guard(action);
+            }
+        }
     }
 
     internal class Host
@@ -269,6 +284,7 @@ namespace AppKit
                     strLine = strLine.Trim();
                     if (strLine.Length > 0 && !strLine.StartsWith("#", StringComparison.Ordinal))
                     {
+                        MainThread.RunQueued();
                         Console.WriteLine("> " + strLine);
                         Guard(() => Execute(strLine));
                         MainThread.Run(false);
