@@ -339,7 +339,7 @@ namespace MacMBoxExport
                     myDic.Add("Last Name", "Last Name");
                     myDic.Add("Surname", "Last Name");
                     myDic.Add("Family Name", "Last Name");
-                    myDic.Add("Middle Name", "Last Name");
+                    myDic.Add("Middle Name", "Middle Name");
                     myDic.Add("Patronymic", "Last Name");
                     myDic.Add("Clan Name", "Last Name");
                     myDic.Add("Full Name", "Full Name");

@@ -124,6 +124,8 @@ namespace MacMBoxExport.Tests
             Assert.Contains("tab: Mapping\nTab3ContactRadio: Contact field mapping [x]\nTab3Table:\n"
                 + "  0: Name | Full Name | Select (36 items)\n  1: Email | Email | Select (36 items)\n"
                 + "  2: Phone | Home Phone | Select (36 items)\n  3: Notes | Notes | Select (36 items)\n", strOut);
+            strOut = Run(ToMapping(Csv("names.csv", "First Name,Middle Name,Last Name", "Ann,Marie,Lee")), "show");
+            Assert.Contains("  1: Middle Name | Middle Name | Select (36 items)\n", strOut);
         }
 
         [Fact]
