@@ -2099,6 +2099,10 @@ namespace MacMBoxExport
             {
                 string strExp = $"{ex} exception caught";
                 Log.WriteErrorLog(" " + strExp + " in VC.Thread78");
+                BeginInvokeOnMainThread(() =>
+                {
+                    OnExportCompleteInCaseOfError();
+                });
             }
 
             return;

@@ -179,6 +179,11 @@ namespace MacMBoxExport.Tests
             string strReport = File.ReadAllText(Path.Combine(Logs, "SavingLog.txt"));
             Assert.Contains("File: " + strSeven.Substring(1) + "\nTotal contacts count: 7\nConverted contacts Count: 5\nFailed contacts Count: 0\n", strReport);
             Assert.Contains("Conversion completed successfully", strReport);
+
+            // A destination that takes no new folder (/proc, even for root): the export ends and says so.
+            strOut = Run("click Add Folder", Path.Combine(Data, "dir"), "click Next", "wait", "click Browse", "/proc", "click Next", Export);
+            Assert.Contains("alert Informational: Aborted | csv file conversion is not complete due to some error.", strOut);
+            Assert.Contains("BackButton: Back\n", strOut);
         }
 
         [Fact]
