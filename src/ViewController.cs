@@ -1628,11 +1628,11 @@ namespace MacMBoxExport
                 Log.WriteErrorLog(" " + strExp + " in UpdateExportStatus func");
             }
         }
-        public void UpdateProgressBar()
+        public void UpdateProgressBar(double dContactProgress)
         {
             try
             {
-                Progress += ProgressValue;
+                Progress += dContactProgress;
                 Tab4ProgressBar.DoubleValue = Progress;
             }
             catch (Exception ex)
@@ -2252,6 +2252,7 @@ namespace MacMBoxExport
                     string str1 = "";
                     int iLoop = 1;
                     TotContactsCountList[iFileCountForDispaly - 1] = dataTable.Rows.Count - 1;
+                    double dContactProgress = ProgressValue / Math.Max(1, dataTable.Rows.Count - 1);
                     iTotContactOverAll += dataTable.Rows.Count - 1;
                     while (iLoop < dataTable.Rows.Count)
                     {
@@ -2394,7 +2395,7 @@ namespace MacMBoxExport
                         });
                         BeginInvokeOnMainThread(() =>
                         {
-                            UpdateProgressBar();
+                            UpdateProgressBar(dContactProgress);
                         });
                     }
 
@@ -2568,6 +2569,7 @@ namespace MacMBoxExport
                     string str1 = "";
                     int iLoop = 1;
                     TotContactsCountList[iFileCountForDispaly - 1] = dataTable.Rows.Count - 1;
+                    double dContactProgress = ProgressValue / Math.Max(1, dataTable.Rows.Count - 1);
                     iTotContactOverAll += dataTable.Rows.Count - 1;
                     while (iLoop < dataTable.Rows.Count)
                     {
@@ -2710,7 +2712,7 @@ namespace MacMBoxExport
                         });
                         BeginInvokeOnMainThread(() =>
                         {
-                            UpdateProgressBar();
+                            UpdateProgressBar(dContactProgress);
                         });
                     }
 
