@@ -2155,9 +2155,9 @@ namespace MacMBoxExport
                     {
                         try
                         {
-                            if (dataTable.Rows.Count >= i - 1)
+                            if (dataTable.Rows.Count > 1)
                             {
-                                String strl = dataTable.Rows[i - 1][i - 1].ToString();
+                                String strl = dataTable.Rows[1][i - 1].ToString();
                                 for (int iLoop = 1; iLoop < 10; iLoop++)
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
@@ -2472,9 +2472,9 @@ namespace MacMBoxExport
                     {
                         try
                         {
-                            if (dataTable.Rows.Count >= i - 1)
+                            if (dataTable.Rows.Count > 1)
                             {
-                                String strl = dataTable.Rows[i - 1][i - 1].ToString();
+                                String strl = dataTable.Rows[1][i - 1].ToString();
                                 for (int iLoop = 1; iLoop < 10; iLoop++)
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
@@ -2791,7 +2791,7 @@ namespace MacMBoxExport
                 int lengthcsv = lines.Length;
                 if (columne == true)
                 {
-                    lengthcsv = 1;
+                    lengthcsv = Math.Min(2, lines.Length);
                 }
                 if (multiline == true)
                 {
