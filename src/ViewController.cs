@@ -2012,15 +2012,16 @@ namespace MacMBoxExport
                         strOutputvCardFile = strDestFileFinal + "/" + "Contacts_" + iCurMsgFilesinFolderCount.ToString() + ".vcf";
                     }
                     iTotContactConvertedPerFile = 0;
+                    bool bConverted = false;
                     try
                     {
                         if(vCardTypeFlag==1)
                         {
-                            ConvertCSVVCFIC(strCSVFileWithPath, strOutputvCardFile, strTempFile);
+                            bConverted = ConvertCSVVCFIC(strCSVFileWithPath, strOutputvCardFile, strTempFile);
                         }
                         else if(vCardTypeFlag == 2)
                         {
-                            ConvertCSVVCF(strCSVFileWithPath, strOutputvCardFile, strTempFile);
+                            bConverted = ConvertCSVVCF(strCSVFileWithPath, strOutputvCardFile, strTempFile);
                         }
                     }
                     catch (Exception ex)
@@ -2059,6 +2060,10 @@ namespace MacMBoxExport
                     if (StopFlag)
                     {
                         ExportedStatusList[dirIndex] = "aborted";
+                    }
+                    else if (!bConverted)
+                    {
+                        ExportedStatusList[dirIndex] = "Failed";
                     }
                     else
                     {
