@@ -3145,7 +3145,7 @@ namespace MacMBoxExport
             {
                 try
                 {
-                    if (CSVToVCFList[i].col1.IndexOf(key, StringComparison.CurrentCultureIgnoreCase) != -1)
+                    if (string.Equals(CSVToVCFList[i].col1, key, StringComparison.CurrentCultureIgnoreCase) || CSVToVCFList[i].col1.StartsWith(key + " ", StringComparison.CurrentCultureIgnoreCase))
                     {
                         return row[i].ToString().Replace(",", "\\,").Trim();
                     }
@@ -3164,7 +3164,7 @@ namespace MacMBoxExport
             {
                 try
                 {
-                    if (CSVToVCFList[i].col1.IndexOf(key, StringComparison.CurrentCultureIgnoreCase) != -1)
+                    if (string.Equals(CSVToVCFList[i].col1, key, StringComparison.CurrentCultureIgnoreCase) || CSVToVCFList[i].col1.StartsWith(key + " ", StringComparison.CurrentCultureIgnoreCase))
                     {
                         return row[i].ToString().Replace(",", "\\,").Trim();
                     }
