@@ -2139,7 +2139,7 @@ namespace MacMBoxExport
                     string s1 = getProperty(dataTable.Columns[i].ColumnName);
                     if (iColFlag == 1)
                     {
-                        if (ColmList[i] != null && ColmList[i].Length > 0)
+                        if (i < ColmList.Count && ColmList[i] != null && ColmList[i].Length > 0)
                         {
                             s1 = ColmList[i];
                         }
@@ -2149,7 +2149,7 @@ namespace MacMBoxExport
                     stx.col0 = dataTable.Columns[i].ColumnName;
                     if (iColFlag == 1)
                     {
-                        if (ColmList[i] != null && ColmList[i].Length > 0)
+                        if (i < ColmList.Count && ColmList[i] != null && ColmList[i].Length > 0)
                         {
                             stx.col0 = ColmList[i];
                         }
@@ -2167,7 +2167,7 @@ namespace MacMBoxExport
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
                                     string str2 = dataTable.Columns[i - 1].ColumnName;
-                                    if (iColFlag == 1)
+                                    if (iColFlag == 1 && i < ColmList.Count)
                                     {
                                         str1 = ColmList[i];
                                         str2 = ColmList[i - 1];
@@ -2203,7 +2203,7 @@ namespace MacMBoxExport
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
                                     string str2 = dataTable.Columns[i - 1].ColumnName;
-                                    if (iColFlag == 1)
+                                    if (iColFlag == 1 && i < ColmList.Count)
                                     {
                                         str1 = ColmList[i];
                                         str2 = ColmList[i - 1];
@@ -2456,7 +2456,7 @@ namespace MacMBoxExport
                     string s1 = getPropertyIC(dataTable.Columns[i].ColumnName);
                     if (iColFlag == 1)
                     {
-                        if (ColmList[i] != null && ColmList[i].Length > 0)
+                        if (i < ColmList.Count && ColmList[i] != null && ColmList[i].Length > 0)
                         {
                             s1 = ColmList[i];
                         }
@@ -2466,7 +2466,7 @@ namespace MacMBoxExport
                     stx.col0 = dataTable.Columns[i].ColumnName;
                     if (iColFlag == 1)
                     {
-                        if (ColmList[i] != null && ColmList[i].Length > 0)
+                        if (i < ColmList.Count && ColmList[i] != null && ColmList[i].Length > 0)
                         {
                             stx.col0 = ColmList[i];
                         }
@@ -2484,7 +2484,7 @@ namespace MacMBoxExport
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
                                     string str2 = dataTable.Columns[i - 1].ColumnName;
-                                    if (iColFlag == 1)
+                                    if (iColFlag == 1 && i < ColmList.Count)
                                     {
                                         str1 = ColmList[i];
                                         str2 = ColmList[i - 1];
@@ -2520,7 +2520,7 @@ namespace MacMBoxExport
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
                                     string str2 = dataTable.Columns[i - 1].ColumnName;
-                                    if (iColFlag == 1)
+                                    if (iColFlag == 1 && i < ColmList.Count)
                                     {
                                         str1 = ColmList[i];
                                         str2 = ColmList[i - 1];
