@@ -1132,9 +1132,9 @@ namespace MacMBoxExport
                 if (buffer[0] == 0xef && buffer[1] == 0xbb && buffer[2] == 0xbf)
                     enc = Encoding.UTF8;
                 else if (buffer[0] == 0xfe && buffer[1] == 0xff)
-                    enc = Encoding.Unicode;
+                    enc = Encoding.BigEndianUnicode;
                 else if (buffer[0] == 0 && buffer[1] == 0 && buffer[2] == 0xfe && buffer[3] == 0xff)
-                    enc = Encoding.UTF32;
+                    enc = new UTF32Encoding(true, true);
                 else if (buffer[0] == 0x2b && buffer[1] == 0x2f && buffer[2] == 0x76)
                     enc = Encoding.UTF7;
             }
