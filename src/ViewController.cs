@@ -2755,6 +2755,7 @@ namespace MacMBoxExport
                 string[] lines = System.IO.File.ReadAllLines(filepath,Encoding.UTF8);
                 string[] header = lines[0].Split(',');
                 int szheader = header.Length;
+                List<int> dupColumnList = new List<int>();
 
                 for (int k = szheader, m = 0; m < k; m++)
                 {
@@ -2789,6 +2790,7 @@ namespace MacMBoxExport
                         if (strExp.IndexOf("DuplicateNameException") != -1)
                         {
                             szheader--;
+                            dupColumnList.Add(m);
                         }
                     }
 
@@ -2860,7 +2862,7 @@ namespace MacMBoxExport
                             try
                             {
                                 drow = dataTable.NewRow();
-                                drow.ItemArray = GetRow(lines[i], szheader);
+                                drow.ItemArray = GetRow(lines[i], header.Length).Where((strCell, iCell) => !dupColumnList.Contains(iCell)).ToArray();
                                 dataTable.Rows.Add(drow);
                                
                             }
@@ -2893,7 +2895,7 @@ namespace MacMBoxExport
                             try
                             {
                                 drow = dataTable.NewRow();
-                                drow.ItemArray = GetRow1(cellslist, szheader);
+                                drow.ItemArray = GetRow1(cellslist, header.Length).Where((strCell, iCell) => !dupColumnList.Contains(iCell)).ToArray();
                                 dataTable.Rows.Add(drow);
                             }
                             catch (Exception ex)
