@@ -134,8 +134,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.AFN0102");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.AFN0102");
             }
         }
 
@@ -208,8 +208,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.VWA01");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.VWA01");
                 ActLic.Enabled = true;
                 ActLic.Hidden = false;
             }
@@ -252,8 +252,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.VWA06");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.VWA06");
             }
         }
 
@@ -362,8 +362,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF010101");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF010101");
                 }
 
                 try
@@ -378,8 +378,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF01");
                 }
 
 
@@ -433,8 +433,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF04");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF04");
                 }
 
                 try
@@ -443,8 +443,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF05");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF05");
                 }
 
                 try
@@ -454,8 +454,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF06");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF06");
                 }
 
                 try
@@ -494,8 +494,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF12");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF12");
                 }
 
                 try
@@ -505,8 +505,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF13");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF13");
                 }
 
                 try
@@ -515,8 +515,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF14");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF14");
                 }
 
                 try
@@ -525,8 +525,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF15");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF15");
                 }
 
                 try
@@ -535,8 +535,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF16");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF16");
                 }
 
                 try
@@ -545,14 +545,14 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in VC.IF17");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in VC.IF17");
                 }
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF21");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.IF21");
             }
 
             try
@@ -603,8 +603,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF20");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.IF20");
             }
 
             try
@@ -655,8 +655,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF20");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.IF20");
             }
 
             try
@@ -669,8 +669,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF20021");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.IF20021");
             }
 
             try
@@ -683,8 +683,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.IF2001");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.IF2001");
             }
 
         }
@@ -712,8 +712,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String ecs = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + ecs + " in VC.AFN01");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.AFN01");
             }
         }
         public void SetWindowTitle(string strTitle)
@@ -1307,8 +1307,8 @@ namespace MacMBoxExport
                             }
                             catch (Exception ex)
                             {
-                                String les1 = $"{ex} exception caught";
-                                Log.WriteErrorLog(" " + les1 + " in VC.FillDataforTab2-8 func");
+                                string strExp = $"{ex} exception caught";
+                                Log.WriteErrorLog(" " + strExp + " in VC.FillDataforTab2-8 func");
                             }
                         }
                         
@@ -1343,8 +1343,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in VC.FillDataforTab2-6 func");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in VC.FillDataforTab2-6 func");
                 return 1;
             }
         }
@@ -1916,8 +1916,8 @@ namespace MacMBoxExport
                     }
                     catch (Exception ex)
                     {
-                        String les1 = $"{ex} exception caught";
-                        Log.WriteErrorLog(" " + les1 + " in VC.Thread03");
+                        string strExp = $"{ex} exception caught";
+                        Log.WriteErrorLog(" " + strExp + " in VC.Thread03");
                     }
                     iCurMsgFilesinFolderCount = 0;//compare with total before increminting 
                     CurConvertedContactsCountList.Insert(dirIndex, 0);
@@ -1946,8 +1946,8 @@ namespace MacMBoxExport
                     }
                     catch(Exception ex)
                     {
-                        String les1 = $"{ex} exception caught";
-                        Log.WriteErrorLog(" " + les1 + " in VC.Thread19");
+                        string strExp = $"{ex} exception caught";
+                        Log.WriteErrorLog(" " + strExp + " in VC.Thread19");
                     }
 
                     Tab4FilesCountStatusUpdateStr = (iCurCSVFilesCount + 1).ToString() + "/" + iTotCSVFilesCount.ToString();
@@ -2026,8 +2026,8 @@ namespace MacMBoxExport
                     }
                     catch (Exception ex)
                     {
-                        String les1 = $"{ex} exception caught";
-                        Log.WriteErrorLog(" " + les1 + " in VC.Thread19001");
+                        string strExp = $"{ex} exception caught";
+                        Log.WriteErrorLog(" " + strExp + " in VC.Thread19001");
                     }
                     if (File.Exists(strTempFile))
                     {
@@ -2847,8 +2847,8 @@ namespace MacMBoxExport
                         }
                         catch (Exception ex)
                         {
-                            String les1 = $"{ex} exception caught";
-                            Log.WriteErrorLog(" " + les1 + " in RCSV.01");
+                            string strExp = $"{ex} exception caught";
+                            Log.WriteErrorLog(" " + strExp + " in RCSV.01");
                             cut = new string[0];
                         }
                     }
@@ -2868,8 +2868,8 @@ namespace MacMBoxExport
                             }
                             catch (Exception ex)
                             {
-                                String les1 = $"{ex} exception caught";
-                                Log.WriteErrorLog(" " + les1 + " in RCSV.02");
+                                string strExp = $"{ex} exception caught";
+                                Log.WriteErrorLog(" " + strExp + " in RCSV.02");
                             }
                         }
                     }
@@ -2900,8 +2900,8 @@ namespace MacMBoxExport
                             }
                             catch (Exception ex)
                             {
-                                String les1 = $"{ex} exception caught";
-                                Log.WriteErrorLog(" " + les1 + " in RCSV.02");
+                                string strExp = $"{ex} exception caught";
+                                Log.WriteErrorLog(" " + strExp + " in RCSV.02");
                             }
                         }
 
@@ -2911,8 +2911,8 @@ namespace MacMBoxExport
             }
             catch (Exception ex)
             {
-                String les1 = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + les1 + " in RCSV.03");
+                string strExp = $"{ex} exception caught";
+                Log.WriteErrorLog(" " + strExp + " in RCSV.03");
                 dataTable = null;
             }
             return dataTable;
@@ -3014,8 +3014,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in GROW.01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in GROW.01");
                 }
             }
             return RemoveQuotes(lst.ToArray());
@@ -3106,8 +3106,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in GROW.01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in GROW.01");
                 }
             }
             return RemoveQuotes(lst.ToArray());
@@ -3133,8 +3133,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in RemQu.01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in RemQu.01");
                 }
 
             }
@@ -3154,8 +3154,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in GProp.01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in GProp.01");
                 }
             }
             return "";
@@ -3173,8 +3173,8 @@ namespace MacMBoxExport
                 }
                 catch (Exception ex)
                 {
-                    String les1 = $"{ex} exception caught";
-                    Log.WriteErrorLog(" " + les1 + " in GProp.01");
+                    string strExp = $"{ex} exception caught";
+                    Log.WriteErrorLog(" " + strExp + " in GProp.01");
                 }
             }
             return "";
