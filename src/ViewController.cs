@@ -1977,8 +1977,8 @@ namespace MacMBoxExport
 
                     if (inputListFinRoot[dirIndex] != "file")//folder
                     {
-                        string lesStr = strDestFile.Substring(inputListFinRoot[dirIndex].Length + 1);
-                        strDestFileFinal = strDestFilePath + "/" + lesStr;
+                        string strSubFolder = strDestFile.Substring(inputListFinRoot[dirIndex].Length + 1);
+                        strDestFileFinal = strDestFilePath + "/" + strSubFolder;
                         System.IO.Directory.CreateDirectory(strDestFileFinal);
                         strOutputvCardFile = strDestFileFinal + "/" + "Contacts.vcf";
                         if (System.IO.File.Exists(strOutputvCardFile))
@@ -2162,7 +2162,7 @@ namespace MacMBoxExport
                         {
                             if (dataTable.Rows.Count > 1)
                             {
-                                String strl = dataTable.Rows[1][i - 1].ToString();
+                                string strType = dataTable.Rows[1][i - 1].ToString();
                                 for (int iLoop = 1; iLoop < 10; iLoop++)
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
@@ -2176,23 +2176,23 @@ namespace MacMBoxExport
                                     {
                                         if (str2 == "Phone " + iLoop.ToString() + " - Type")
                                         {
-                                            if (string.Equals(strl, "Mobile", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Mobile", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Mobile Phone";
                                             }
-                                            if (string.Equals(strl, "Home", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Home", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Home Phone";
                                             }
-                                            if (string.Equals(strl, "Work", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Work", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Business Phone";
                                             }
-                                            if (string.Equals(strl, "Home Fax", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Home Fax", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Home Fax";
                                             }
-                                            if (string.Equals(strl, "Work Fax", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Work Fax", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Business Fax";
                                             }
@@ -2212,7 +2212,7 @@ namespace MacMBoxExport
                                     {
                                         if (str2 == "Website " + iLoop.ToString() + " - Type")
                                         {
-                                            if (string.Equals(strl, "Blog", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Blog", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Personal Website";
                                             }
@@ -2479,7 +2479,7 @@ namespace MacMBoxExport
                         {
                             if (dataTable.Rows.Count > 1)
                             {
-                                String strl = dataTable.Rows[1][i - 1].ToString();
+                                string strType = dataTable.Rows[1][i - 1].ToString();
                                 for (int iLoop = 1; iLoop < 10; iLoop++)
                                 {
                                     string str1 = dataTable.Columns[i].ColumnName;
@@ -2493,23 +2493,23 @@ namespace MacMBoxExport
                                     {
                                         if (str2 == "Phone " + iLoop.ToString() + " - Type")
                                         {
-                                            if (string.Equals(strl, "Mobile", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Mobile", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Mobile Phone";
                                             }
-                                            if (string.Equals(strl, "Home", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Home", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Home Phone";
                                             }
-                                            if (string.Equals(strl, "Work", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Work", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Business Phone";
                                             }
-                                            if (string.Equals(strl, "Home Fax", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Home Fax", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Home Fax";
                                             }
-                                            if (string.Equals(strl, "Work Fax", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Work Fax", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Business Fax";
                                             }
@@ -2529,7 +2529,7 @@ namespace MacMBoxExport
                                     {
                                         if (str2 == "Website " + iLoop.ToString() + " - Type")
                                         {
-                                            if (string.Equals(strl, "Blog", StringComparison.CurrentCultureIgnoreCase))
+                                            if (string.Equals(strType, "Blog", StringComparison.CurrentCultureIgnoreCase))
                                             {
                                                 stx.col1 = "Personal Website";
                                             }
