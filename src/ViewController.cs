@@ -36,7 +36,7 @@ namespace MacMBoxExport
         public List<int> TotExportedCountList = new List<int>();
         public List<int> TotOtherCountList = new List<int>();
         public List<int> CurConvertedContactsCountList = new List<int>();
-        public List<int> FailedFilesPerFolderCountList = new List<int>();
+        public List<int> FailedContactsCountList = new List<int>();
         public List<string> ExportedStatusList = new List<string>();
         public List<string> ColmList = new List<string>();
         List<string> vcardFieldList = new List<string>();
@@ -61,7 +61,7 @@ namespace MacMBoxExport
         string Tab2StatusUpdateStr;
         int iTotCSVFilesCount = 0;
         int iCurCSVFilesCount = 0;
-        int iCurMsgFilesinFolderCount = 0;
+        int iCurCSVFilesinFolderCount = 0;
         int iTotContactConvertedPerFile = 0;
         int iTotContactConvertedOverAll = 0;
         string Tab4FileStatusUpdateStr;
@@ -1051,7 +1051,7 @@ namespace MacMBoxExport
                     });
                     BeginInvokeOnMainThread(() =>
                     {
-                        Tab2UIStatusUpdatePostOLMScan();
+                        Tab2UIStatusUpdatePostCSVScan();
                     });
                     return;
                 }
@@ -1067,7 +1067,7 @@ namespace MacMBoxExport
                     });
                     BeginInvokeOnMainThread(() =>
                     {
-                        Tab2UIStatusUpdatePostOLMScan();
+                        Tab2UIStatusUpdatePostCSVScan();
                     });
                     return;
                 }
@@ -1082,7 +1082,7 @@ namespace MacMBoxExport
                 });
                 BeginInvokeOnMainThread(() =>
                 {
-                    Tab2UIStatusUpdatePostOLMScan();
+                    Tab2UIStatusUpdatePostCSVScan();
                 });
             }
             catch (Exception ex)
@@ -1093,7 +1093,7 @@ namespace MacMBoxExport
                 });
                 BeginInvokeOnMainThread(() =>
                 {
-                    Tab2UIStatusUpdatePostOLMScan();
+                    Tab2UIStatusUpdatePostCSVScan();
                 });
                 string strExp = $"{ex} exception caught";
                 Log.WriteErrorLog(" " + strExp + " in VC.bkThreadTab1Next_DoWork func");
@@ -1363,7 +1363,7 @@ namespace MacMBoxExport
                 return null;
             }
         }
-        public void Tab2UIStatusUpdatePostOLMScan()
+        public void Tab2UIStatusUpdatePostCSVScan()
         {
             try
             {
@@ -1380,7 +1380,7 @@ namespace MacMBoxExport
             catch (Exception ex)
             {
                 string strExp = $"{ex} exception caught";
-                Log.WriteErrorLog(" " + strExp + " in VC.Tab2UIStatusUpdatePostOLMScan func");
+                Log.WriteErrorLog(" " + strExp + " in VC.Tab2UIStatusUpdatePostCSVScan func");
             }
         }
         public void Tab2ScanInProgressStatusUpdate()
@@ -1606,13 +1606,13 @@ namespace MacMBoxExport
                         if ((inputListFin.Count >= iLoop + 1)
                         && (TotContactsCountList.Count >= iLoop + 1)
                         && (CurConvertedContactsCountList.Count >= iLoop + 1)
-                        && (FailedFilesPerFolderCountList.Count >= iLoop + 1)
+                        && (FailedContactsCountList.Count >= iLoop + 1)
                         && (ExportedStatusList.Count >= iLoop + 1))
                         {
                             Tab4DataSourceObj.Tab4TableList.Add(
                             new Tab4Table(inputListFin[iLoop].Remove(0,1), TotContactsCountList[iLoop].ToString(), CurConvertedContactsCountList[iLoop].ToString(),
                             
-                            FailedFilesPerFolderCountList[iLoop].ToString(), ExportedStatusList[iLoop]));
+                            FailedContactsCountList[iLoop].ToString(), ExportedStatusList[iLoop]));
                         }
                     }
                 }
@@ -1838,7 +1838,7 @@ namespace MacMBoxExport
             TotOtherCountList.Clear();
             ExportedStatusList.Clear();
             CurConvertedContactsCountList.Clear();
-            iCurMsgFilesinFolderCount = 0;
+            iCurCSVFilesinFolderCount = 0;
             iTotContactConvertedPerFile = 0;
             iTotContactConvertedOverAll = 0;
             Tab4ItemNameStr = "";
@@ -1886,7 +1886,7 @@ namespace MacMBoxExport
                 ThreadInitializaion();
                 var now = DateTime.Now;
                 String[] strDateLine = now.GetDateTimeFormats();
-                int dirIndex = 0;
+                int iFileIndex = 0;
                 BeginInvokeOnMainThread(() =>
                 {
                     HideFirstProgressBar();
@@ -1906,7 +1906,7 @@ namespace MacMBoxExport
 
                     iFileCountForDispaly++;
                     Tab4FilesCountStatusUpdateStr = (iCurCSVFilesCount + 1).ToString() + "/" + iTotCSVFilesCount.ToString();
-                    ExportedStatusList.Insert(dirIndex, "in progress");
+                    ExportedStatusList.Insert(iFileIndex, "in progress");
                     try
                     {
                         BeginInvokeOnMainThread(() =>
@@ -1919,28 +1919,28 @@ namespace MacMBoxExport
                         string strExp = $"{ex} exception caught";
                         Log.WriteErrorLog(" " + strExp + " in VC.Thread03");
                     }
-                    iCurMsgFilesinFolderCount = 0;//compare with total before increminting 
-                    CurConvertedContactsCountList.Insert(dirIndex, 0);
-                    TotContactsCountList.Insert(dirIndex, 0);
+                    iCurCSVFilesinFolderCount = 0;//compare with total before increminting 
+                    CurConvertedContactsCountList.Insert(iFileIndex, 0);
+                    TotContactsCountList.Insert(iFileIndex, 0);
                     int iInter;
-                    if (TotContactsCountList[dirIndex] <= 0)
+                    if (TotContactsCountList[iFileIndex] <= 0)
                     {
                         iInter = 1;
                     }
                     else
                     {
-                        iInter = TotContactsCountList[dirIndex];
+                        iInter = TotContactsCountList[iFileIndex];
                     }
                     IntermediateProgressValue = ProgressValue / iInter;
-                    FailedFilesPerFolderCountList.Insert(dirIndex, 0);
+                    FailedContactsCountList.Insert(iFileIndex, 0);
                     // Skip empty files
                     try//may be directory
                     {
                         FileInfo iFile = new FileInfo(strCSVFileWithPath);
                         if (iFile.Length <= 0)
                         {
-                            ExportedStatusList[dirIndex] = "Skipped";
-                            dirIndex++;
+                            ExportedStatusList[iFileIndex] = "Skipped";
+                            iFileIndex++;
                             continue;
                         }
                     }
@@ -1975,9 +1975,9 @@ namespace MacMBoxExport
 
                     string strDestFileFinal = "";
 
-                    if (inputListFinRoot[dirIndex] != "file")//folder
+                    if (inputListFinRoot[iFileIndex] != "file")//folder
                     {
-                        string strSubFolder = strDestFile.Substring(inputListFinRoot[dirIndex].Length + 1);
+                        string strSubFolder = strDestFile.Substring(inputListFinRoot[iFileIndex].Length + 1);
                         strDestFileFinal = strDestFilePath + "/" + strSubFolder;
                         System.IO.Directory.CreateDirectory(strDestFileFinal);
                         strOutputvCardFile = strDestFileFinal + "/" + "Contacts.vcf";
@@ -2009,7 +2009,7 @@ namespace MacMBoxExport
                     if (System.IO.File.Exists(strOutputvCardFile))
                     {
                         strOutputvCardFile = string.Empty;
-                        strOutputvCardFile = strDestFileFinal + "/" + "Contacts_" + iCurMsgFilesinFolderCount.ToString() + ".vcf";
+                        strOutputvCardFile = strDestFileFinal + "/" + "Contacts_" + iCurCSVFilesinFolderCount.ToString() + ".vcf";
                     }
                     iTotContactConvertedPerFile = 0;
                     bool bConverted = false;
@@ -2034,48 +2034,48 @@ namespace MacMBoxExport
                         File.Delete(strTempFile);
                     }
                     iCurCSVFilesCount++;
-                    iCurMsgFilesinFolderCount++;
-                    if (TotContactsCountList[dirIndex] > CurConvertedContactsCountList[dirIndex])
+                    iCurCSVFilesinFolderCount++;
+                    if (TotContactsCountList[iFileIndex] > CurConvertedContactsCountList[iFileIndex])
                     {
                         if (strProductType == "1")//Demo
                         {
-                            if (TotContactsCountList[dirIndex] > 5)
+                            if (TotContactsCountList[iFileIndex] > 5)
                             {
-                                if (CurConvertedContactsCountList[dirIndex] < 5)
+                                if (CurConvertedContactsCountList[iFileIndex] < 5)
                                 {
-                                    FailedFilesPerFolderCountList[dirIndex] = TotContactsCountList[dirIndex] - CurConvertedContactsCountList[dirIndex];
+                                    FailedContactsCountList[iFileIndex] = TotContactsCountList[iFileIndex] - CurConvertedContactsCountList[iFileIndex];
                                 }
                             }
                             else
                             {
-                                FailedFilesPerFolderCountList[dirIndex] = TotContactsCountList[dirIndex] - CurConvertedContactsCountList[dirIndex];
+                                FailedContactsCountList[iFileIndex] = TotContactsCountList[iFileIndex] - CurConvertedContactsCountList[iFileIndex];
                             }
                         }
                         else
                         {
-                            FailedFilesPerFolderCountList[dirIndex] = TotContactsCountList[dirIndex] - CurConvertedContactsCountList[dirIndex];
+                            FailedContactsCountList[iFileIndex] = TotContactsCountList[iFileIndex] - CurConvertedContactsCountList[iFileIndex];
                         }
 
                     }
                     if (StopFlag)
                     {
-                        ExportedStatusList[dirIndex] = "aborted";
+                        ExportedStatusList[iFileIndex] = "aborted";
                     }
                     else if (!bConverted)
                     {
-                        ExportedStatusList[dirIndex] = "Failed";
+                        ExportedStatusList[iFileIndex] = "Failed";
                     }
                     else
                     {
-                        ExportedStatusList[dirIndex] = "Complete";
+                        ExportedStatusList[iFileIndex] = "Complete";
                     }
 
-                    Log.WriteLog("File: " + inputListFin[dirIndex].Remove(0,1));
-                    Log.WriteLog("Total contacts count: " + TotContactsCountList[dirIndex].ToString());
-                    Log.WriteLog("Converted contacts Count: " + CurConvertedContactsCountList[dirIndex].ToString());
-                    Log.WriteLog("Failed contacts Count: " + FailedFilesPerFolderCountList[dirIndex].ToString());
+                    Log.WriteLog("File: " + inputListFin[iFileIndex].Remove(0,1));
+                    Log.WriteLog("Total contacts count: " + TotContactsCountList[iFileIndex].ToString());
+                    Log.WriteLog("Converted contacts Count: " + CurConvertedContactsCountList[iFileIndex].ToString());
+                    Log.WriteLog("Failed contacts Count: " + FailedContactsCountList[iFileIndex].ToString());
                     Log.WriteLog("\n");
-                    dirIndex++;
+                    iFileIndex++;
                 }
                 Log.WriteLog("Destination Path :" + strDestFilePath);
                 Log.WriteLog("\n");
