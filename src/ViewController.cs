@@ -8,7 +8,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Data;
-using static MacMBoxExport.ViewController;
 
 namespace MacMBoxExport
 {
@@ -2405,8 +2404,7 @@ namespace MacMBoxExport
                     }
 
 
-                    Encoding encoding1 = this.encoding;
-                    using (var outputFile = new StreamWriter(strOutputFile, false, encoding1))
+                    using (var outputFile = new StreamWriter(strOutputFile, false, encoding))
                     {
                         foreach (string str in headerLines)
                         {
@@ -2722,8 +2720,7 @@ namespace MacMBoxExport
                     }
 
 
-                    Encoding encoding1 = this.encoding;
-                    using (var outputFile = new StreamWriter(strOutputFile, false, encoding1))
+                    using (var outputFile = new StreamWriter(strOutputFile, false, encoding))
                     {
                         foreach (string str in headerLines)
                         {
@@ -2969,7 +2966,6 @@ namespace MacMBoxExport
                         {
                             flag = true;
                             index = i;
-                            i++;
                             i = index + 1;
                             while (i < strArr.Length)
                             {
@@ -3061,7 +3057,6 @@ namespace MacMBoxExport
                         {
                             flag = true;
                             index = i;
-                            i++;
                             i = index + 1;
                             while (i < strArr.Length)
                             {
