@@ -322,8 +322,6 @@ namespace MacMBoxExport
                             if(Constants.iColFlagCons == 1)
                             {
                                 var bl = sender as NSPopUpButton;
-                                var rowselected = DataSource.Tab3TableList[(int)bl.Tag];
-                                var iindex = tipPopUp.IndexOfSelectedItem;
                                 if (tipPopUp.SelectedItem.Title != "Select")
                                 {
                                     DataSource.Tab3TableList[(int)bl.Tag].SecondColumn = tipPopUp.SelectedItem.Title;

@@ -1113,7 +1113,6 @@ namespace MacMBoxExport
         public bool GetRawFileEncoding()
         {
             Encoding vEncoding = ViewController.GetFileEncoding(inputListFin[0]);
-            Encoding systemEncoding = Encoding.Default;
             return true;
         }
         public static Encoding GetFileEncoding(string srcFile)
@@ -1883,8 +1882,6 @@ namespace MacMBoxExport
                 Log.WriteLog("Saving Type : vCard");
                 Log.WriteLog("\n");
                 ThreadInitializaion();
-                var now = DateTime.Now;
-                String[] strDateLine = now.GetDateTimeFormats();
                 int iFileIndex = 0;
                 BeginInvokeOnMainThread(() =>
                 {
@@ -2873,21 +2870,17 @@ namespace MacMBoxExport
                 }
                 else
                 {
-                    int rowsread = 0;
                     using (var sr = new StreamReader(filepath,Encoding.UTF8))
                     {
                         var reader = new NReco.Csv.CsvReader(sr, ",") { BufferSize = 1024 * 1024 * 5 };
                         while (reader.Read())
                         {
                             List<String> cellslist = new List<String>();
-                            int cellcount = 0;
                             for (int i = 0; i < reader.FieldsCount; i++)
                             {
                                 string cell = reader[i];
                                 cellslist.Add(cell);
-                                cellcount++;
                             }
-                            rowsread++;
                             
                             try
                             {
